@@ -112,7 +112,7 @@ namespace DrawGD.ImageToLevelAPI
             }
             set => _mainForm.layerNumeric.Value = (decimal)value;
         }
-        private static int TargetColorGroupMin
+        public static int TargetColorGroupMin
         {
             get
             {
@@ -379,7 +379,7 @@ namespace DrawGD.ImageToLevelAPI
 
                     // Each pixel counts toward progress, transparent ones included. 50 of 200
                     // pixels gives 25.
-                    Progress = (int)(Math.Round((float)pixelCounter / (targetImage.Width * targetImage.Height) * 100f)).PercentageClamp();
+                    Progress = ((int)Math.Round((float)pixelCounter / (targetImage.Width * targetImage.Height) * 100f)).PercentageClamp();
                 }
             }
 

@@ -1,0 +1,13 @@
+using System;
+
+namespace DrawGD.ImageToLevelAPI
+{
+    static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+            ImageToLevelUtility.Initialize();
+        }
+    }
+}
