@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.Windows.Forms;
 
@@ -22,11 +23,17 @@ namespace DrawGD.ImageToLevelAPI
                 Console.WriteLine(item);
             }
         }
+        /// <summary>
+        /// Nearest neighbour keeps the picture's own colours and opacities, each opacity being a
+        /// colour channel, and blends no transparency into the edges.
+        /// </summary>
         public static Bitmap Resize(this Bitmap image, int width, int height)
         {
             Bitmap result = new Bitmap(width, height);
             using (Graphics graphics = Graphics.FromImage(result))
             {
+                graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
+                graphics.PixelOffsetMode = PixelOffsetMode.Half;
                 graphics.DrawImage(image, 0, 0, width, height);
             }
             return result;

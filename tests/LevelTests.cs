@@ -99,7 +99,8 @@ public class LevelTests
     public void ResizeAndWithoutTransparency()
     {
         Bitmap image = new Bitmap(2, 2);
-        image.SetPixel(0, 0, Color.Transparent);
+        image.SetPixel(1, 0, Color.Blue);
+        image.SetPixel(0, 1, Color.Green);
         image.SetPixel(1, 1, Color.FromArgb(100, 200, 0, 0));
         Bitmap opaque = image.WithoutTransparency();
         Assert.Equal(255, opaque.GetPixel(0, 0).A);
@@ -107,6 +108,7 @@ public class LevelTests
         Assert.Equal(0, image.GetPixel(0, 0).A);
         Bitmap resized = image.Resize(5, 3);
         Assert.Equal(new Size(5, 3), resized.Size);
+        Assert.Equal(new[] { image.GetPixel(0, 0), image.GetPixel(1, 0), image.GetPixel(0, 1), image.GetPixel(1, 1) }, new[] { resized.GetPixel(0, 0), resized.GetPixel(4, 0), resized.GetPixel(0, 2), resized.GetPixel(4, 2) });
         Assert.Equal(new Size(2, 2), image.Size);
     }
 }
