@@ -296,7 +296,7 @@ namespace DrawGD.ImageToLevelAPI
         }
         public static void ContinueGenerationProcess()
         {
-            if (processIsRunning)
+            if (processIsRunning && (_generationThread.ThreadState & ThreadState.Suspended) != 0)
             {
                 _generationThread.Resume();
             }
@@ -305,11 +305,22 @@ namespace DrawGD.ImageToLevelAPI
         {
             if (processIsRunning)
             {
-                // The thread is resumed first so that Abort never meets a suspended thread, which
-                // the framework refuses to abort.
-                _generationThread.Resume();
+                // A suspended thread is resumed first, since the framework refuses to abort it.
+                // Resume throws on a thread that is not suspended.
+                if ((_generationThread.ThreadState & ThreadState.Suspended) != 0)
+                {
+                    _generationThread.Resume();
+                }
                 _generationThread.Abort();
                 _generationThread = null;
+                processIsRunning = false;
+                // The stopped run's blocks are dropped: the picked level is read again from the
+                // document, which only a finished run rewrites.
+                int index = _mainForm.levelComboBox.SelectedIndex;
+                if (index != -1)
+                {
+                    LevelsList[index] = Level.ExtractFromPlist(_localLevelsData)[index];
+                }
             }
         }
         private static void StartImageGeneration()
