@@ -6,7 +6,7 @@ using System.Xml;
 using DrawGD.ImageToLevelAPI;
 using Xunit;
 
-public class LevelTests
+public class ImageToLevelTests
 {
     private const string Channel = "1_255_2_0_3_0_11_255_12_255_13_255_4_-1_6_5_7_0.5_15_1_18_0_8_1";
     private const string Block = "1,917,2,3.75,3,7.495,20,0,21,5,32,1,41,1,43,0a1a1a0a0";
