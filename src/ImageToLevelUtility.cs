@@ -46,6 +46,9 @@ namespace DrawGD.ImageToLevelAPI
                         // previous edit chose.
                         ParametersForm.noTransparency = false;
                         _mainForm.imagePathBox.Text = value;
+                        // The previous pictures are released, so no file stays locked.
+                        _sourceImage?.Dispose();
+                        targetImage?.Dispose();
                         _sourceImage = (Bitmap)Clipboard.GetImage();
                         targetImage = new Bitmap(_sourceImage);
                         _mainForm.resolutionLabel.Text = $"Resolution: {targetImage.Width} x {targetImage.Height}";
@@ -59,6 +62,8 @@ namespace DrawGD.ImageToLevelAPI
                     {
                         ParametersForm.noTransparency = false;
                         _mainForm.imagePathBox.Text = value;
+                        _sourceImage?.Dispose();
+                        targetImage?.Dispose();
                         _sourceImage = new Bitmap(value);
                         targetImage = new Bitmap(_sourceImage);
                         _mainForm.resolutionLabel.Text = $"Resolution: {targetImage.Width} x {targetImage.Height}";
@@ -420,8 +425,9 @@ namespace DrawGD.ImageToLevelAPI
         }
         private static bool CheckIsFileAnImage(string path)
         {
-            // The check only compares lowercase extensions and never opens the file. An empty path
-            // is rejected.
+            // The check only compares extensions, in any case, and never opens the file. An empty
+            // path is rejected.
+            path = path.ToLowerInvariant();
             return path != string.Empty && (path.EndsWith(".jpg") || path.EndsWith(".jpeg") || path.EndsWith(".png") || path.EndsWith(".bmp") || path.EndsWith(".gif"));
         }
     }

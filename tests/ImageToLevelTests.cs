@@ -1,6 +1,8 @@
 using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Xml;
 using DrawGD.ImageToLevelAPI;
@@ -110,5 +112,51 @@ public class ImageToLevelTests
         Assert.Equal(new Size(5, 3), resized.Size);
         Assert.Equal(new[] { image.GetPixel(0, 0), image.GetPixel(1, 0), image.GetPixel(0, 1), image.GetPixel(1, 1) }, new[] { resized.GetPixel(0, 0), resized.GetPixel(4, 0), resized.GetPixel(0, 2), resized.GetPixel(4, 2) });
         Assert.Equal(new Size(2, 2), image.Size);
+    }
+
+    [Fact]
+    public void ImageCheckTakesTheDialogsExtensionsInAnyCase()
+    {
+        MethodInfo check = typeof(ImageToLevelUtility).GetMethod("CheckIsFileAnImage", BindingFlags.NonPublic | BindingFlags.Static);
+        Assert.Equal(new object[] { true, true, false, false }, new[] { "a.png", "B.JPEG", "notes.txt", "" }.Select(path => check.Invoke(null, new object[] { path })));
+    }
+
+    // Stop meets a run that is going, after a Continue with nothing to resume, and one that is
+    // paused; each time the run ends and the picked level loses the blocks it had been given.
+    // The form needs a display.
+    [Fact]
+    public void StopEndsARunningOrPausedRunAndDropsItsBlocks()
+    {
+        MainForm form = new MainForm();
+        Set("_mainForm", form);
+        Set("_localLevelsData", LoadStubSave());
+        ImageToLevelUtility.LevelsList.AddRange(Level.ExtractFromPlist(LoadStubSave()));
+        form.levelComboBox.SelectedIndex = 1;
+        foreach (bool paused in new[] { false, true })
+        {
+            Thread run = new Thread(() => { while (true) { Thread.Sleep(1); } }) { IsBackground = true };
+            run.Start();
+            Set("_generationThread", run);
+            typeof(ImageToLevelUtility).GetProperty("processIsRunning").SetValue(null, true);
+            ((Level)ImageToLevelUtility.LevelsList[1]).AddObjectString(Block);
+            if (paused)
+            {
+                ImageToLevelUtility.PauseGenerationProcess();
+                Assert.True(SpinWait.SpinUntil(() => (run.ThreadState & ThreadState.Suspended) != 0, 5000));
+            }
+            else
+            {
+                ImageToLevelUtility.ContinueGenerationProcess();
+            }
+            ImageToLevelUtility.StopGenerationProcess();
+            Assert.False(ImageToLevelUtility.processIsRunning);
+            Assert.True(run.Join(5000));
+            Assert.EndsWith("|;1,1,2,75,3,15,21,1;", ((Level)ImageToLevelUtility.LevelsList[1]).LevelString);
+        }
+    }
+
+    private static void Set(string field, object value)
+    {
+        typeof(ImageToLevelUtility).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
     }
 }
