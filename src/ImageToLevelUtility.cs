@@ -229,12 +229,15 @@ namespace DrawGD.ImageToLevelAPI
                 }
                 catch (Exception)
                 {
+                    // Nothing was read, so only export stays possible, as when there are no levels.
+                    _mainForm.toExistingRbutton.Disable();
                     MessageBox.Show("An error occurred while trying to retrieve the data. The file may be corrupted.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 
             }
             else
             {
+                _mainForm.toExistingRbutton.Disable();
                 MessageBox.Show("Failed to found your Geometry Dash local levels data!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             // The GUI is enabled on every path, including after errors, so the form never stays
