@@ -129,8 +129,9 @@ public class ImageToLevelTests
     {
         MainForm form = new MainForm();
         Set("_mainForm", form);
-        Set("_localLevelsData", LoadStubSave());
-        ImageToLevelUtility.LevelsList.AddRange(Level.ExtractFromPlist(LoadStubSave()));
+        XmlDocument save = LoadStubSave();
+        Set("_localLevelsData", save);
+        ImageToLevelUtility.LevelsList.AddRange(Level.ExtractFromPlist(save));
         form.levelComboBox.SelectedIndex = 1;
         foreach (bool paused in new[] { false, true })
         {
