@@ -20,7 +20,7 @@ namespace DrawGD.ImageToLevelAPI
             }
             return new string(chars);
         }
-        public static string GnuCompress(string text)
+        public static string GZipCompress(string text)
         {
             byte[] bytes = Encoding.UTF8.GetBytes(text);
             MemoryStream output = new MemoryStream();
@@ -30,7 +30,7 @@ namespace DrawGD.ImageToLevelAPI
             }
             return Convert.ToBase64String(output.ToArray()).Replace('+', '-').Replace('/', '_');
         }
-        public static string GnuDecompress(string data)
+        public static string GZipDecompress(string data)
         {
             byte[] bytes = Convert.FromBase64String(data.Replace('-', '+').Replace('_', '/'));
             using (StreamReader reader = new StreamReader(new GZipStream(new MemoryStream(bytes), CompressionMode.Decompress), Encoding.UTF8))

@@ -208,7 +208,7 @@ namespace DrawGD.ImageToLevelAPI
                     // The data is decoded by XOR with 11 and then decompressed. The save below
                     // reverses this: it compresses first and then XORs with the same 11. Both keys
                     // and the order must stay matched, or the game file becomes unreadable.
-                    _localLevelsData.LoadXml(Coding.GnuDecompress(Coding.XorED(ec, 11)));
+                    _localLevelsData.LoadXml(Coding.GZipDecompress(Coding.XorED(ec, 11)));
                     Level[] s = Level.ExtractFromPlist(_localLevelsData);
                     Console.WriteLine("Found data: " + _localLevelsData.OuterXml);
                     s.Debug();
@@ -410,7 +410,7 @@ namespace DrawGD.ImageToLevelAPI
                     // is rewritten from that in-memory copy.
                     level.RewriteInPlist(_localLevelsData);
                     Console.WriteLine("New data: " + _localLevelsData.OuterXml);
-                    File.WriteAllText(LLFilePath, Coding.XorED(Coding.GnuCompress(_localLevelsData.OuterXml), 11));
+                    File.WriteAllText(LLFilePath, Coding.XorED(Coding.GZipCompress(_localLevelsData.OuterXml), 11));
                     break;
                 case SavingMethodType.ExportToGmdFile:
                     File.WriteAllText(savingPath, level.ToGMD());

@@ -37,7 +37,7 @@ namespace DrawGD.ImageToLevelAPI
             {
                 XmlNode data = key.SelectSingleNode("following-sibling::d[1]");
                 XmlNode k4 = data.SelectSingleNode("k[.='k4']/following-sibling::*[1]");
-                levels.Add(new Level(data.SelectSingleNode("k[.='k2']/following-sibling::*[1]")?.InnerText, key.InnerText, k4 == null ? string.Empty : Coding.GnuDecompress(k4.InnerText)));
+                levels.Add(new Level(data.SelectSingleNode("k[.='k2']/following-sibling::*[1]")?.InnerText, key.InnerText, k4 == null ? string.Empty : Coding.GZipDecompress(k4.InnerText)));
             }
             return levels.ToArray();
         }
@@ -64,12 +64,12 @@ namespace DrawGD.ImageToLevelAPI
                 data.AppendChild(plist.CreateElement("k")).InnerText = "k4";
                 k4 = data.AppendChild(plist.CreateElement("s"));
             }
-            k4.InnerText = Coding.GnuCompress(LevelString);
+            k4.InnerText = Coding.GZipCompress(LevelString);
         }
         public string ToGMD()
         {
             return "<?xml version=\"1.0\"?><plist version=\"1.0\" gjver=\"2.0\"><dict><k>kCEK</k><i>4</i><k>k2</k><s>"
-                + SecurityElement.Escape(_name) + "</s><k>k4</k><s>" + Coding.GnuCompress(LevelString) + "</s></dict></plist>";
+                + SecurityElement.Escape(_name) + "</s><k>k4</k><s>" + Coding.GZipCompress(LevelString) + "</s></dict></plist>";
         }
         public string GetInformation()
         {

@@ -17,7 +17,7 @@ public class ImageToLevelTests
     private static XmlDocument LoadStubSave()
     {
         XmlDocument plist = new XmlDocument();
-        plist.LoadXml(Coding.GnuDecompress(Coding.XorED(File.ReadAllText("CCLocalLevels.dat"), 11)));
+        plist.LoadXml(Coding.GZipDecompress(Coding.XorED(File.ReadAllText("CCLocalLevels.dat"), 11)));
         return plist;
     }
 
@@ -40,7 +40,7 @@ public class ImageToLevelTests
         levels[1].AddObjectString(Block);
         levels[1].RewriteInPlist(plist);
         XmlDocument reread = new XmlDocument();
-        reread.LoadXml(Coding.GnuDecompress(Coding.GnuCompress(plist.OuterXml)));
+        reread.LoadXml(Coding.GZipDecompress(Coding.GZipCompress(plist.OuterXml)));
         Level[] after = Level.ExtractFromPlist(reread);
         Assert.Equal(levels[0].LevelString, after[0].LevelString);
         Assert.Equal(levels[1].LevelString, after[1].LevelString);
@@ -69,7 +69,7 @@ public class ImageToLevelTests
         XmlDocument gmd = new XmlDocument();
         gmd.LoadXml(level.ToGMD());
         Assert.Equal("Sky & <Sea>", gmd.SelectSingleNode("/plist/dict/k[.='k2']/following-sibling::s[1]").InnerText);
-        Assert.Equal($"kS38,{Channel}|;{Block};", Coding.GnuDecompress(gmd.SelectSingleNode("/plist/dict/k[.='k4']/following-sibling::s[1]").InnerText));
+        Assert.Equal($"kS38,{Channel}|;{Block};", Coding.GZipDecompress(gmd.SelectSingleNode("/plist/dict/k[.='k4']/following-sibling::s[1]").InnerText));
     }
 
     [Fact]
