@@ -115,7 +115,7 @@ namespace DrawGD.ImageToLevelAPI
                 _mainForm.layerNumeric.Invoke(new Action(() => { r = (int)_mainForm.layerNumeric.Value; }));
                 return r;
             }
-            set => _mainForm.layerNumeric.Value = (decimal)value;
+            set => _mainForm.layerNumeric.Value = value;
         }
         public static int TargetColorGroupMin
         {
@@ -247,7 +247,7 @@ namespace DrawGD.ImageToLevelAPI
         public static void LoadImage()
         {
             OpenFileDialog ofd = new OpenFileDialog();
-            ofd.InitialDirectory = @"c:\\";
+            ofd.InitialDirectory = @"c:\";
             ofd.Filter = "Image Files|*.jpg;*.jpeg;*.png;*.bmp;*.gif";
             if (ofd.ShowDialog() == DialogResult.OK)
             {
@@ -337,7 +337,7 @@ namespace DrawGD.ImageToLevelAPI
             if (SavingMethod == SavingMethodType.ExportToGmdFile)
             {
                 SaveFileDialog sfd = new SaveFileDialog();
-                sfd.InitialDirectory = @"c:\\";
+                sfd.InitialDirectory = @"c:\";
                 sfd.Filter = "GMD File|*.gmd";
                 sfd.FileName = "New_Picture_Level.gmd";
                 DialogResult dResult = DialogResult.None;
@@ -378,7 +378,7 @@ namespace DrawGD.ImageToLevelAPI
                     if (pixel.GetOpacity() != 0)
                     {
                         var hsl = HSLColor.ToHsl(pixel);
-                        if (!(groupsDictionary.ContainsKey(pixel.GetOpacity())))
+                        if (!groupsDictionary.ContainsKey(pixel.GetOpacity()))
                         {
                             // Each new distinct opacity takes the next group number, starting at
                             // TargetColorGroupMin. With a minimum of 1, three distinct opacities
