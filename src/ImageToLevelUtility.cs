@@ -204,15 +204,14 @@ namespace DrawGD.ImageToLevelAPI
                     // The list is cleared before parsing so a reload doesn't duplicate entries. If
                     // parsing fails, the list stays empty.
                     LevelsList.Clear();
-                    var ec = File.ReadAllText(LLFilePath);
                     // The data is decoded by XOR with 11 and then decompressed. The save below
                     // reverses this: it compresses first and then XORs with the same 11. Both keys
                     // and the order must stay matched, or the game file becomes unreadable.
-                    _localLevelsData.LoadXml(Coding.GZipDecompress(Coding.XorED(ec, 11)));
-                    Level[] s = Level.ExtractFromPlist(_localLevelsData);
+                    _localLevelsData.LoadXml(Coding.GZipDecompress(Coding.XorED(File.ReadAllText(LLFilePath), 11)));
+                    Level[] levels = Level.ExtractFromPlist(_localLevelsData);
                     Console.WriteLine("Found data: " + _localLevelsData.OuterXml);
-                    s.Debug();
-                    LevelsList.AddRange(s);
+                    levels.Debug();
+                    LevelsList.AddRange(levels);
                     // With no levels, only export stays possible, so the existing-level option is
                     // disabled.
                     if (LevelsList.Count != 0)
