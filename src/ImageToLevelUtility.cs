@@ -222,22 +222,24 @@ namespace DrawGD.ImageToLevelAPI
                     else
                     {
                         SavingMethod = SavingMethodType.ExportToGmdFile;
-                        _mainForm.toExistingRbutton.Disable();
                         MessageBox.Show("The levels were not found. Create at least one level and try again.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                 }
                 catch (Exception)
                 {
-                    // Nothing was read, so only export stays possible, as when there are no levels.
-                    _mainForm.toExistingRbutton.Disable();
                     MessageBox.Show("An error occurred while trying to retrieve the data. The file may be corrupted.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 
             }
             else
             {
-                _mainForm.toExistingRbutton.Disable();
                 MessageBox.Show("Failed to found your Geometry Dash local levels data!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            // Without a level, whether the save is missing, unreadable or empty, the existing-level
+            // option is disabled.
+            if (LevelsList.Count == 0)
+            {
+                _mainForm.toExistingRbutton.Disable();
             }
             // The GUI is enabled on every path, including after errors, so the form never stays
             // locked.
